@@ -97,22 +97,22 @@ public class MainMenue : MonoBehaviour
         if (GUI.Button(new Rect(Screen.width / 2 + Screen.width / 4, Screen.height / 2.7f, Screen.width / 6, Screen.height / 8), play, mySkin.customStyles[0]))
         {
             LeadboltAd.loadDisplayAd();
-            LoadingPage.LoadLevel(1);
+            LoadingPageNext.LoadLevel(1);
         }
         if (GUI.Button(new Rect(Screen.width / 2 + Screen.width / 4, Screen.height / 2, Screen.width / 6, Screen.height / 8), Continoue, mySkin.customStyles[0]))
         {
             // A saved level of 0, 1 or 2 loads scene 1, 2 or 3. Any other value does nothing.
             if (PlayerPrefs.GetInt("level") == 0)
             {
-                LoadingPage.LoadLevel(1);
+                LoadingPageNext.LoadLevel(1);
             }
             else if (PlayerPrefs.GetInt("level") == 1)
             {
-                LoadingPage.LoadLevel(2);
+                LoadingPageNext.LoadLevel(2);
             }
             else if (PlayerPrefs.GetInt("level") == 2)
             {
-                LoadingPage.LoadLevel(3);
+                LoadingPageNext.LoadLevel(3);
             }
         }
         if (GUI.Button(new Rect(Screen.width / 2 + Screen.width / 4, Screen.height / 2 + Screen.height / 7.5f, Screen.width / 6, Screen.height / 8), more, mySkin.customStyles[0]))
