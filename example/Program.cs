@@ -40,6 +40,11 @@ public static class Program
     {
         foreach (MonoBehaviour enemy in new MonoBehaviour[] { level.rifal, level.simple, level.standShoot, level.tower, level.stand })
         {
+            if (!enemy)
+            {
+                Console.WriteLine($"  {enemy.name,-20} destroyed");
+                continue;
+            }
             string clip = Playing(enemy, "Walking", "Run", "Fire_standing", "MG_Casual_walk", "MG_run", "MG_Fire_walk", "MG_TwoHhands_shooting_staying", "MR_Fire_standing", "MR_IDLE");
             Console.WriteLine($"  {enemy.name,-20} at {enemy.transform.position}, {Vector3.Distance(enemy.transform.position, level.player.transform.position),5:F1} from the player, clip {clip}, enabled {enemy.enabled}");
         }
@@ -61,6 +66,9 @@ public static class Program
         Menu(menu);
         Console.WriteLine("Click More");
         Host.Click(1000, 500);
+        Host.Frame(Step);
+        Console.WriteLine("Click Quit (the stand-in only records it)");
+        Host.Click(1000, 600);
         Host.Frame(Step);
         Console.WriteLine("Click Play");
         Host.Click(1000, 300);
@@ -154,5 +162,14 @@ public static class Program
         GameController.maxHealth = 0;
         Host.Frame(Step);
         Enemies(level);
+
+        Console.WriteLine($"== Back to scene 0; click Continue with saved level {PlayerPrefs.GetInt("level")}");
+        Application.LoadLevel(0);
+        Host.Frame(Step);
+        Scenes.Menu();
+        Host.Frame(Step);
+        Host.Click(1000, 400);
+        Host.Frame(Step);
+        Console.WriteLine($"  scene {Application.loadedLevel} loaded");
     }
 }

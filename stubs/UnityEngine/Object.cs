@@ -134,8 +134,6 @@ namespace UnityEngine
         public Collider collider => gameObject.collider;
         public Renderer renderer => gameObject.renderer;
 
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
-
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
