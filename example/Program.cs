@@ -8,9 +8,9 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    const float Step = 1f / 16;
+    public const float Step = 1f / 16;
 
-    static void Frames(float seconds)
+    public static void Frames(float seconds)
     {
         for (float t = 0; t < seconds; t += Step)
         {
@@ -18,22 +18,23 @@ public static class Program
         }
     }
 
-    static int Drawn(object content) => Host.gui.Count(d => d.content == content);
+    /// <summary>Where this frame's GUI drew the content.</summary>
+    public static Rect[] Drawn(object content) => Host.gui.Where(d => Equals(d.content, content)).Select(d => d.rect).ToArray();
 
     static string Playing(Component c, params string[] clips) => clips.FirstOrDefault(c.animation.IsPlaying) ?? "none";
 
-    static void Press(string key)
+    public static void Press(string key)
     {
         Host.Press(key);
         Host.Frame(Step);
     }
 
-    static void Menu(MainMenue menu) => Console.WriteLine($"  MusicOn={PlayerPrefs.GetString("MusicOn")} SoundOn={PlayerPrefs.GetString("SoundOn")}; Music active: {menu.music.activeSelf}, Sound active: {menu.sound.activeSelf}; the music button shows {(Drawn(menu.musicOnText) > 0 ? "on" : "off")}");
+    static void Menu(MainMenue menu) => Console.WriteLine($"  MusicOn={PlayerPrefs.GetString("MusicOn")} SoundOn={PlayerPrefs.GetString("SoundOn")}; Music active: {menu.music.activeSelf}, Sound active: {menu.sound.activeSelf}; the music button shows {(Drawn(menu.musicOnText).Length > 0 ? "on" : "off")}");
 
     static void Weapon(Scenes.Level level)
     {
         WeaponScript weapon = level.weapon;
-        Console.WriteLine($"  HUD: {Drawn(weapon.bullet)} rounds, {Drawn(weapon.crosshairFirstModeHorizontal) + Drawn(weapon.crosshairFirstModeVertical)} crosshair pieces, launcher crosshair {Drawn(weapon.crosshairSecondMode)}; mode {weapon.currentMode}, magazines {weapon.magazines}, projectiles {weapon.projectiles}, selected {weapon.selected}");
+        Console.WriteLine($"  HUD: {Drawn(weapon.bullet).Length} rounds, {Drawn(weapon.crosshairFirstModeHorizontal).Length + Drawn(weapon.crosshairFirstModeVertical).Length} crosshair pieces, launcher crosshair {Drawn(weapon.crosshairSecondMode).Length}; mode {weapon.currentMode}, magazines {weapon.magazines}, projectiles {weapon.projectiles}, selected {weapon.selected}");
     }
 
     static void Enemies(Scenes.Level level)
@@ -51,7 +52,7 @@ public static class Program
         Console.WriteLine($"  bullets fired so far: {Host.objects.Count(g => g.name.EndsWith("Bullet(Clone)"))}");
     }
 
-    static void Aim(Scenes.Level level, Vector3 at) => level.player.transform.rotation = Quaternion.LookRotation(at - level.player.transform.position);
+    public static void Aim(Scenes.Level level, Vector3 at) => level.player.transform.rotation = Quaternion.LookRotation(at - level.player.transform.position);
 
     public static void Main()
     {

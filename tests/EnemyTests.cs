@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using static Program;
 using Xunit;
 
 public class EnemyTests : Play

@@ -12,8 +12,6 @@ using Xunit;
 /// </summary>
 public abstract class Play
 {
-    protected const float Step = 1f / 16;
-
     protected Play()
     {
         Host.Reset();
@@ -22,20 +20,6 @@ public abstract class Play
         WeaponScript.enemy1 = 0;
         EnemyRifal.enemyrifal = EnemyRifalStand.enemydead = EnemyRifalStandTower.enemydead = false;
         SimpleAL.enemydeadsmall = SimpleALStandShoot.enemystand = false;
-    }
-
-    protected static void Frames(float seconds)
-    {
-        for (float t = 0; t < seconds; t += Step)
-        {
-            Host.Frame(Step);
-        }
-    }
-
-    protected static void Press(string key)
-    {
-        Host.Press(key);
-        Host.Frame(Step);
     }
 
     protected static void Save(string prefs)
@@ -61,6 +45,4 @@ public abstract class Play
     }
 
     protected static int Count(string name) => Host.objects.Count(g => g.name == name);
-
-    protected static Rect[] Drawn(object content) => Host.gui.Where(d => Equals(d.content, content)).Select(d => d.rect).ToArray();
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Program;
 using Xunit;
 
 public class WeaponTests : Play
@@ -24,7 +25,7 @@ public class WeaponTests : Play
 
     void Fire(Vector3 at)
     {
-        level.player.transform.rotation = Quaternion.LookRotation(at - level.player.transform.position);
+        Aim(level, at);
         Press("CheckFireSemi");
     }
 

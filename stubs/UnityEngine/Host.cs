@@ -69,7 +69,7 @@ namespace UnityEngine
         /// <summary>Clears the whole world, so each test starts empty.</summary>
         public static void Reset()
         {
-            GameObject.all.ToArray().ToList().ForEach(Object.Destroy);
+            GameObject.all.ToList().ForEach(Object.Destroy);
             routines.Clear();
             timers.Clear();
             pressed.Clear();
