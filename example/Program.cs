@@ -49,7 +49,7 @@ public static class Program
             string clip = Playing(enemy, "Walking", "Run", "Fire_standing", "MG_Casual_walk", "MG_run", "MG_Fire_walk", "MG_TwoHhands_shooting_staying", "MR_Fire_standing", "MR_IDLE");
             Console.WriteLine($"  {enemy.name,-20} at {enemy.transform.position}, {Vector3.Distance(enemy.transform.position, level.player.transform.position),5:F1} from the player, clip {clip}, enabled {enemy.enabled}");
         }
-        Console.WriteLine($"  bullets fired so far: {Host.objects.Count(g => g.name.EndsWith("Bullet(Clone)"))}");
+        Console.WriteLine($"  enemy bullets in the scene: {Host.objects.Count(g => g.name.EndsWith("Bullet(Clone)"))}");
     }
 
     public static void Aim(Scenes.Level level, Vector3 at) => level.player.transform.rotation = Quaternion.LookRotation(at - level.player.transform.position);

@@ -97,6 +97,7 @@ public class EnemyRifal : MonoBehaviour
 				animation.CrossFade("MR_IDLE");
 				distance = 40f;
 				IsAttacking = false;
+				return;
 			}
 			else
 			{

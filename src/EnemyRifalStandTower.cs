@@ -15,7 +15,7 @@ public class EnemyRifalStandTower : MonoBehaviour
     public float range2 = 20;
     public float stop = 10;
     public float fireRate = 0.5f;
-    public int nextFire;
+    public float nextFire;
     public int speed = 1;
     public bool IsAttacking;
     public Rigidbody Bullet;
@@ -55,8 +55,7 @@ public class EnemyRifalStandTower : MonoBehaviour
             myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
             if (!(Time.time <= nextFire))
             {
-                // The int truncation applies here too: 12.7 plus 0.5 is stored as 13.
-                nextFire = (int)(Time.time + fireRate);
+                nextFire = Time.time + fireRate;
                 Rigidbody rigidbodyInstance = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);
                 rigidbodyInstance.AddForce(SpawnPoint.forward * 1);
             }

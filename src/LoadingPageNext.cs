@@ -54,7 +54,7 @@ public class LoadingPageNext : MonoBehaviour
         if (m_Loading)
         {
             GUI.DrawTexture(m_ScreenRect, m_LoadingScreen);
-            GUI.Label(m_LabelRect, m_LoadingMessage);
+            GUI.Label(m_LabelRect, m_LoadingMessage, m_LoadingStyle);
         }
     }
 }

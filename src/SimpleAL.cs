@@ -17,7 +17,7 @@ public class SimpleAL : MonoBehaviour
     public float range2 = 20;
     public float stop = 10;
     public float fireRate = 0.5f;
-    public int nextFire;
+    public float nextFire;
     public int speed = 1;
     public bool IsAttacking;
     public Rigidbody Bullet;
@@ -83,13 +83,10 @@ public class SimpleAL : MonoBehaviour
             myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
             if (!(Time.time <= nextFire))
             {
-                // nextFire is an int, so 12.7 plus 0.5 is stored as 13.
-                nextFire = (int)(Time.time + fireRate);
+                nextFire = Time.time + fireRate;
                 Rigidbody ExecuteBullet = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);
                 ExecuteBullet.AddForce(SpawnPoint.forward);
-                // Destroy receives the Rigidbody component, so that component is removed after 2
-                // seconds.
-                UnityEngine.Object.Destroy(ExecuteBullet, 2);
+                UnityEngine.Object.Destroy(ExecuteBullet.gameObject, 2);
             }
         }
     }
@@ -102,10 +99,9 @@ public class SimpleAL : MonoBehaviour
             {
                 enabled = false;
                 animation.CrossFade("MR_IDLE");
-                // This pushes distance past range (30 by default), so the rest of this final frame
-                // takes the patrol branch.
                 distance = 40;
                 IsAttacking = false;
+                return;
             }
             else
             {

@@ -15,7 +15,7 @@ public class SimpleALStandShoot : MonoBehaviour
     public float range2 = 20;
     public float stop = 10;
     public float fireRate = 0.5f;
-    public int nextFire;
+    public float nextFire;
     public int speed = 1;
     public bool IsAttacking;
     public Rigidbody Bullet;
@@ -73,9 +73,7 @@ public class SimpleALStandShoot : MonoBehaviour
             myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
             if (!(Time.time <= nextFire))
             {
-                // nextFire is an int, so 12.7 plus 0.5 is stored as 13, and the next shot waits
-                // until Time.time passes 13.
-                nextFire = (int)(Time.time + fireRate);
+                nextFire = Time.time + fireRate;
                 Rigidbody rigidbodyInstance = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);
                 rigidbodyInstance.AddForce(SpawnPoint.forward * 1);
             }

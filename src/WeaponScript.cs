@@ -509,7 +509,7 @@ public bool scriptreq;
 				// The short wait defers the rest to a later frame. ApplyDamage receivers may have
 				// removed the collider by then, hence the null check.
 				yield return new WaitForSeconds(.001f);
-                GameObject bloodHole4 = Instantiate(Dirt,contact, rotation) as  GameObject;
+                GameObject bloodHole4 = Instantiate(Blood,contact, rotation) as  GameObject;
 				if(hit.collider == null ) yield break;
             if (hit.collider.gameObject.transform.tag.ToString() == "EnemyRifalStandTower")
                 hit.collider.gameObject.transform.animation.Play("Daying_on_back");
@@ -525,7 +525,7 @@ public bool scriptreq;
 			{
             hit.collider.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				yield return new WaitForSeconds(.001f);
-                GameObject bloodHole2 = Instantiate(Dirt,contact, rotation) as  GameObject;
+                GameObject bloodHole2 = Instantiate(Blood,contact, rotation) as  GameObject;
 				if(hit.collider == null ) yield break;
             if (hit.collider.gameObject.transform.tag.ToString() == "EnemyRifalStand")
                                  hit.collider.gameObject.transform.animation.Play("Daying_on_belt");
@@ -551,7 +551,7 @@ public bool scriptreq;
             hit.collider.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 			
 				yield return new WaitForSeconds(.001f);
-                GameObject bloodHole3 = Instantiate(Dirt,contact, rotation) as  GameObject;
+                GameObject bloodHole3 = Instantiate(Blood,contact, rotation) as  GameObject;
 				if(hit.collider == null ) yield break;
             if (hit.collider.gameObject.transform.tag.ToString() == "Enemy")
                                  hit.collider.gameObject.transform.animation.Play("MG_Die_squat");
@@ -564,7 +564,7 @@ public bool scriptreq;
 			{
             hit.collider.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				yield return new WaitForSeconds(.001f);
-                GameObject bloodHole6 = Instantiate(Dirt,contact, rotation) as  GameObject;
+                GameObject bloodHole6 = Instantiate(Blood,contact, rotation) as  GameObject;
 				if(hit.collider == null ) yield break;
             if (hit.collider.gameObject.transform.tag.ToString() == "EnemyStand")
                 hit.collider.gameObject.transform.animation.Play("MG_Die_squat");
@@ -577,7 +577,7 @@ public bool scriptreq;
 			{
             hit.collider.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				yield return new WaitForSeconds(.001f);
-                GameObject bloodHole5 = Instantiate(Dirt,contact, rotation) as  GameObject;
+                GameObject bloodHole5 = Instantiate(Blood,contact, rotation) as  GameObject;
 				if(hit.collider == null ) yield break;
             if (hit.collider.gameObject.transform.tag.ToString() == "EnemyRifal")
                          hit.collider.gameObject.transform.animation.Play("Daying_lying");

@@ -73,9 +73,9 @@ public class EnemyTests : Play
         Assert.True(stand.animation.IsPlaying("MR_Fire_standing"));
         Assert.True(stand.transform.forward.x > 0);
         Assert.Equal(1, Count("EnemyRifalStand Bullet(Clone)"));
-        // Time 0.125 plus fireRate 0.5 is stored as 0, so it fires again on the next frame.
-        Assert.Equal(0, stand.nextFire);
-        Host.Frame(Step);
+        Frames(0.4f);
+        Assert.Equal(1, Count("EnemyRifalStand Bullet(Clone)"));
+        Frames(0.2f);
         Assert.Equal(2, Count("EnemyRifalStand Bullet(Clone)"));
     }
 
@@ -86,6 +86,8 @@ public class EnemyTests : Play
         Place(tower, 5);
         Host.Frame(Step);
         Assert.True(tower.animation.IsPlaying("Fire_standing"));
+        Assert.Equal(1, Count("EnemyRifalStandTower Bullet(Clone)"));
+        Host.Frame(Step);
         Assert.Equal(1, Count("EnemyRifalStandTower Bullet(Clone)"));
 
         EnemyRifalStand.enemydead = true;
@@ -106,19 +108,20 @@ public class EnemyTests : Play
             Host.Frame(Step);
             Assert.True(enemy.animation.IsPlaying(clip), clip);
         }
+        // Standing within stop, it fires once and waits fireRate for the next shot.
+        Host.Frame(Step);
+        Assert.Equal(1, Count(enemy.GetType().Name + " Bullet(Clone)"));
     }
 
     [Fact]
-    public void SimpleALKeepsItsBandsAndItsBulletsLoseTheirRigidbodyAfterTwoSeconds()
+    public void SimpleALKeepsItsBandsAndItsBulletsAreDestroyedAfterTwoSeconds()
     {
         Bands(level.simple, "MG_Casual_walk", "MG_run", "MG_Fire_walk", "MG_TwoHhands_shooting_staying");
         GameObject bullet = GameObject.Find("SimpleAL Bullet(Clone)");
-        Assert.NotNull(bullet.rigidbody);
-        Frames(1.9f);
-        Assert.NotNull(bullet.rigidbody);
-        Frames(0.2f);
+        Frames(1.8f);
         Assert.True(bullet != null);
-        Assert.Null(bullet.rigidbody);
+        Frames(0.2f);
+        Assert.True(bullet == null);
     }
 
     [Fact]

@@ -79,7 +79,7 @@ public class WeaponTests : Play
         Assert.True(enemy.animation.IsPlaying(clip));
         Assert.True(Flag(enemyField));
         Assert.Equal(enemyField == "stand" ? 1 : 0, WeaponScript.enemy1);
-        Assert.NotNull(GameObject.Find("Dirt Hole(Clone)"));
+        Assert.NotNull(GameObject.Find("Blood(Clone)"));
         Assert.Equal(29, Rounds);
         Assert.True(weapon.muzzleFlash.enabled);
         // Music is off, so the shot makes no sound.
