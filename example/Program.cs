@@ -75,7 +75,7 @@ public static class Program
         Host.Click(1000, 300);
         Host.Frame(Step);
         Texture overlay = GameObject.Find("Loading").GetComponent<LoadingPageNext>().m_LoadingScreen;
-        foreach (var d in Host.gui.Where(d => d.kind == "Label" || d.content == overlay))
+        foreach (var d in Host.gui.Where(d => d.kind == "Label" || ReferenceEquals(d.content, overlay)))
         {
             Console.WriteLine($"  loading overlay: {d.kind} {d.rect} {(d.content as string)}");
         }

@@ -74,14 +74,14 @@ public class EnemyRifal : MonoBehaviour
 		if (IsAttacking)
 		{
 			animation.CrossFade("Fire_standing");
-			myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), (float)rotationSpeed * Time.deltaTime);
+			myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
 			// Fires once Time.time passes nextFire. With fireRate 0.5 that is at most two bullets
 			// per second.
 			if (!(Time.time <= nextFire))
 			{
 				nextFire = Time.time + fireRate;
 				Rigidbody rigidbody = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);
-				rigidbody.AddForce(SpawnPoint.forward * 1f);
+				rigidbody.AddForce(SpawnPoint.forward);
 			}
 		}
 	}
@@ -123,23 +123,23 @@ public class EnemyRifal : MonoBehaviour
 				}
 				animation["Walking"].speed = 0.5f;
 				animation.CrossFade("Walking");
-				_transform.rotation = Quaternion.Slerp(_transform.rotation, Quaternion.LookRotation(waypoints[targetwaypoint].position - _transform.position), (float)rotationSpeed * Time.deltaTime);
+				_transform.rotation = Quaternion.Slerp(_transform.rotation, Quaternion.LookRotation(waypoints[targetwaypoint].position - _transform.position), rotationSpeed * Time.deltaTime);
 				// Patrol uses speed, while the chase uses moveSpeed.
-				_transform.position = Vector3.MoveTowards(_transform.position, waypoints[targetwaypoint].position, Time.deltaTime * (float)speed);
+				_transform.position = Vector3.MoveTowards(_transform.position, waypoints[targetwaypoint].position, Time.deltaTime * speed);
 			}
 			else if (distance <= range2 && distance >= range)
 			{
 				IsAttacking = false;
 				animation.CrossFade("Run");
-				myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), (float)rotationSpeed * Time.deltaTime);
+				myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
 			}
 			else if (distance <= range && distance > stop)
 			{
 				animation.CrossFade("Run");
-				myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), (float)rotationSpeed * Time.deltaTime);
+				myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
 				// Movement follows the current forward while it is still turning toward the
 				// player, so the chase path curves.
-				myTransform.position = myTransform.position + myTransform.forward * (float)moveSpeed * Time.deltaTime;
+				myTransform.position = myTransform.position + myTransform.forward * moveSpeed * Time.deltaTime;
 				IsAttacking = false;
 			}
 			else if (distance <= stop)

@@ -57,7 +57,7 @@ public class EnemyRifalStandTower : MonoBehaviour
             {
                 nextFire = Time.time + fireRate;
                 Rigidbody rigidbodyInstance = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);
-                rigidbodyInstance.AddForce(SpawnPoint.forward * 1);
+                rigidbodyInstance.AddForce(SpawnPoint.forward);
             }
         }
     }

@@ -43,25 +43,24 @@ public class Map : MonoBehaviour
         GUI.BeginGroup(new Rect(mapOffSetX, mapOffSetY, mapWidth, mapHeight), miniMap);
         float playerMapX = GetMapPos(player.transform.position.x, mapWidth, sceneWidth);
         float playerMapZ = GetMapPos(player.transform.position.z, mapHeight, sceneHeight);
-        float playerIconX = (playerMapX) - iconHalfSize;
+        float playerIconX = playerMapX - iconHalfSize;
         // GUI y grows downward, so world z is flipped. Map z 50 on a 200-high map with
         // iconHalfSize 5 puts the icon top at 145.
-        float playerIconZ = (playerMapZ * -1) - iconHalfSize + mapHeight;
+        float playerIconZ = playerMapZ * -1 - iconHalfSize + mapHeight;
         GUI.Box(new Rect(playerIconX, playerIconZ, iconSize, iconSize), string.Empty, playerIcon);
         float targetMapX = GetMapPos(target.transform.position.x, mapWidth, sceneWidth);
         float targetMapZ = GetMapPos(target.transform.position.z, mapHeight, sceneHeight);
-        float targetIconX = (targetMapX) - iconHalfSize;
-        float targetIconZ = (targetMapZ * -1) - iconHalfSize + mapHeight;
+        float targetIconX = targetMapX - iconHalfSize;
+        float targetIconZ = targetMapZ * -1 - iconHalfSize + mapHeight;
         GUI.Box(new Rect(targetIconX, targetIconZ, iconSize, iconSize), string.Empty, targetIcon);
-        int i;
         // Only the first enemy.Length minus WeaponScript.enemy1 entries are drawn, so entries at
         // the end of the array drop off first.
-        for (i = 0; i < enemy.Length - WeaponScript.enemy1; i++)
+        for (int i = 0; i < enemy.Length - WeaponScript.enemy1; i++)
         {
             float enemyMapX = GetMapPos(enemy[i].transform.position.x, mapWidth, sceneWidth);
             float enemyMapZ = GetMapPos(enemy[i].transform.position.z, mapHeight, sceneHeight);
-            float enemyIconX = (enemyMapX) - iconHalfSize;
-            float enemyIconZ = (enemyMapZ * -1) - iconHalfSize + mapHeight;
+            float enemyIconX = enemyMapX - iconHalfSize;
+            float enemyIconZ = enemyMapZ * -1 - iconHalfSize + mapHeight;
             GUI.Box(new Rect(enemyIconX, enemyIconZ, iconSize, iconSize), string.Empty, enemyIcon);
         }
         GUI.EndGroup();

@@ -75,7 +75,7 @@ public class SimpleALStandShoot : MonoBehaviour
             {
                 nextFire = Time.time + fireRate;
                 Rigidbody rigidbodyInstance = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);
-                rigidbodyInstance.AddForce(SpawnPoint.forward * 1);
+                rigidbodyInstance.AddForce(SpawnPoint.forward);
             }
         }
     }

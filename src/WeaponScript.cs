@@ -509,9 +509,9 @@ public bool scriptreq;
 				// The short wait defers the rest to a later frame. ApplyDamage receivers may have
 				// removed the collider by then, hence the null check.
 				yield return new WaitForSeconds(.001f);
-                GameObject bloodHole4 = Instantiate(Blood,contact, rotation) as  GameObject;
+                Instantiate(Blood,contact, rotation);
 				if(hit.collider == null ) yield break;
-            if (hit.collider.gameObject.transform.tag.ToString() == "EnemyRifalStandTower")
+            if (hit.collider.gameObject.transform.tag == "EnemyRifalStandTower")
                 hit.collider.gameObject.transform.animation.Play("Daying_on_back");
 				// These static flags are set for 3 seconds. Each is cleared by the Set* method
 				// invoked by name, matching the 3-second Destroy delay.
@@ -525,9 +525,9 @@ public bool scriptreq;
 			{
             hit.collider.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				yield return new WaitForSeconds(.001f);
-                GameObject bloodHole2 = Instantiate(Blood,contact, rotation) as  GameObject;
+                Instantiate(Blood,contact, rotation);
 				if(hit.collider == null ) yield break;
-            if (hit.collider.gameObject.transform.tag.ToString() == "EnemyRifalStand")
+            if (hit.collider.gameObject.transform.tag == "EnemyRifalStand")
                                  hit.collider.gameObject.transform.animation.Play("Daying_on_belt");
 				EnemyRifalStand.enemydead = true;
 		        Invoke("Set",3);
@@ -542,7 +542,7 @@ public bool scriptreq;
             hit.collider.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				yield return new WaitForSeconds(.001f);
 				if(hit.collider == null ) yield break;
-             if (hit.collider.gameObject.transform.tag.ToString() == "Player")
+             if (hit.collider.gameObject.transform.tag == "Player")
                 print("Hit Gun");
             }
 			if (hit.transform != null && hit.transform.tag == "Enemy")
@@ -551,9 +551,9 @@ public bool scriptreq;
             hit.collider.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 			
 				yield return new WaitForSeconds(.001f);
-                GameObject bloodHole3 = Instantiate(Blood,contact, rotation) as  GameObject;
+                Instantiate(Blood,contact, rotation);
 				if(hit.collider == null ) yield break;
-            if (hit.collider.gameObject.transform.tag.ToString() == "Enemy")
+            if (hit.collider.gameObject.transform.tag == "Enemy")
                                  hit.collider.gameObject.transform.animation.Play("MG_Die_squat");
 				SimpleAL.enemydeadsmall = true;
 		        Invoke("SetSimpleEnemy",3);
@@ -564,9 +564,9 @@ public bool scriptreq;
 			{
             hit.collider.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				yield return new WaitForSeconds(.001f);
-                GameObject bloodHole6 = Instantiate(Blood,contact, rotation) as  GameObject;
+                Instantiate(Blood,contact, rotation);
 				if(hit.collider == null ) yield break;
-            if (hit.collider.gameObject.transform.tag.ToString() == "EnemyStand")
+            if (hit.collider.gameObject.transform.tag == "EnemyStand")
                 hit.collider.gameObject.transform.animation.Play("MG_Die_squat");
 				SimpleALStandShoot.enemystand = true;
 		        Invoke("SetStand",3);
@@ -577,9 +577,9 @@ public bool scriptreq;
 			{
             hit.collider.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				yield return new WaitForSeconds(.001f);
-                GameObject bloodHole5 = Instantiate(Blood,contact, rotation) as  GameObject;
+                Instantiate(Blood,contact, rotation);
 				if(hit.collider == null ) yield break;
-            if (hit.collider.gameObject.transform.tag.ToString() == "EnemyRifal")
+            if (hit.collider.gameObject.transform.tag == "EnemyRifal")
                          hit.collider.gameObject.transform.animation.Play("Daying_lying");
 				EnemyRifal.enemyrifal = true;
 		        Invoke("SetRifal",3);

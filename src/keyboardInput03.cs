@@ -24,8 +24,7 @@ public class keyboardInput03 : MonoBehaviour
 		}
 		if (Input.GetKeyDown("3"))
 		{
-			GameObject gameObject = null;
-			gameObject = GameObject.Find("01 Sun");
+			GameObject gameObject = GameObject.Find("01 Sun");
 			// Pivoting on its own position turns the sun 10 degrees per press in place.
 			gameObject.transform.RotateAround(gameObject.transform.position, Vector3.up, 10f);
 		}
