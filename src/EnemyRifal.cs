@@ -80,8 +80,8 @@ public class EnemyRifal : MonoBehaviour
 			if (!(Time.time <= nextFire))
 			{
 				nextFire = Time.time + fireRate;
-				Rigidbody rigidbody = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);
-				rigidbody.AddForce(SpawnPoint.forward);
+				Rigidbody rigidbodyInstance = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);
+				rigidbodyInstance.AddForce(SpawnPoint.forward);
 			}
 		}
 	}

@@ -84,9 +84,9 @@ public class SimpleAL : MonoBehaviour
             if (!(Time.time <= nextFire))
             {
                 nextFire = Time.time + fireRate;
-                Rigidbody ExecuteBullet = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);
-                ExecuteBullet.AddForce(SpawnPoint.forward);
-                UnityEngine.Object.Destroy(ExecuteBullet.gameObject, 2);
+                Rigidbody rigidbodyInstance = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);
+                rigidbodyInstance.AddForce(SpawnPoint.forward);
+                UnityEngine.Object.Destroy(rigidbodyInstance.gameObject, 2);
             }
         }
     }

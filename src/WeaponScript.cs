@@ -124,7 +124,7 @@ public bool scriptreq;
 	public	GameObject launchPosition;
 	public	GameObject fireLauncherAnimGO;
 	public	AudioClip soundReloadLauncher;
-	private	bool launcjerReload;
+	private	bool launcherReload;
 	public	float launcherReloadTime=2.0f;
 	public	string reloadlauncher="reloadlauncher";
 	private	GameObject rocket;
@@ -136,8 +136,8 @@ public bool scriptreq;
     public	Texture2D crosshairFirstModeHorizontal;
     public	Texture2D crosshairFirstModeVertical;
     public	Texture2D crosshairSecondMode;
-    private	float adjustMaxCroshairSize=6;
-    private	bool canSwicthMode=true;
+    private	float adjustMaxCrosshairSize=6;
+    private	bool canSwitchMode=true;
 	public	Texture bullet; 
 	
 	public	SimpleALStandShoot enemyanimstand;
@@ -295,10 +295,10 @@ public bool scriptreq;
                 int sizeY = crosshairFirstModeHorizontal.height;
                 // The four crosshair pieces move outward by triggerTime x 6 px. Example:
                 // triggerTime 5 gives 30 px.
-                Rect position = new Rect((Screen.width + sizeX) / 2 + (triggerTime * adjustMaxCroshairSize), (Screen.height - sizeY) / 2, sizeX, sizeY);
-                Rect position2 = new Rect((Screen.width - sizeX) / 2, (Screen.height + sizeY) / 2 + (triggerTime * adjustMaxCroshairSize), sizeX, sizeY);
-                Rect position3 = new Rect((Screen.width - sizeX) / 2 - (triggerTime * adjustMaxCroshairSize) - sizeX, (Screen.height - sizeY) / 2, sizeX, sizeY);
-                Rect position4 = new Rect((Screen.width - sizeX) / 2, (Screen.height - sizeY) / 2 - (triggerTime * adjustMaxCroshairSize) - sizeY, sizeX, sizeY);
+                Rect position = new Rect((Screen.width + sizeX) / 2 + (triggerTime * adjustMaxCrosshairSize), (Screen.height - sizeY) / 2, sizeX, sizeY);
+                Rect position2 = new Rect((Screen.width - sizeX) / 2, (Screen.height + sizeY) / 2 + (triggerTime * adjustMaxCrosshairSize), sizeX, sizeY);
+                Rect position3 = new Rect((Screen.width - sizeX) / 2 - (triggerTime * adjustMaxCrosshairSize) - sizeX, (Screen.height - sizeY) / 2, sizeX, sizeY);
+                Rect position4 = new Rect((Screen.width - sizeX) / 2, (Screen.height - sizeY) / 2 - (triggerTime * adjustMaxCrosshairSize) - sizeY, sizeX, sizeY);
                 if (!aiming)
                 {
                     GUI.DrawTexture(position, crosshairFirstModeHorizontal);
@@ -321,9 +321,9 @@ public bool scriptreq;
 	
 	public	virtual IEnumerator FirstFireMode(){
 		// Switch To first mode
-        canSwicthMode = false;
+        canSwitchMode = false;
         // Clearing selected for the 0.6 s switch hides the HUD and blocks CheckFireSemi.
-        // canSwicthMode blocks a second switch.
+        // canSwitchMode blocks a second switch.
         selected = false;
         weaponAnim.animation.Rewind("SwitchAnim");
         weaponAnim.animation.Play("SwitchAnim");
@@ -336,13 +336,13 @@ public bool scriptreq;
        	currentMode = firstMode;
         fireRate = fireRateFirstMode;
         selected = true;
-        canSwicthMode = true;
+        canSwitchMode = true;
 		
 	}
 	
 	public	virtual IEnumerator SecondFireMode(){
 		// Switch To Second mode
-        canSwicthMode = false;
+        canSwitchMode = false;
         selected = false;
         
 		if(PlayerPrefs.GetString("MusicOn") =="True") 
@@ -356,7 +356,7 @@ public bool scriptreq;
        	currentMode = secondMode;
         fireRate =    fireRateSecondMode;
 		selected = true;
-        canSwicthMode = true;
+        canSwitchMode = true;
 		
 	}
 	
@@ -641,7 +641,7 @@ public bool scriptreq;
 }
 
 	public	virtual void fireProjectile () {
-        if (projectiles < 1 || draw || launcjerReload)
+        if (projectiles < 1 || draw || launcherReload)
             return;
         
             Rigidbody projectile = Instantiate(projectilePrefab, launchPosition.transform.position, launchPosition.transform.rotation) as Rigidbody;
@@ -676,8 +676,8 @@ public bool scriptreq;
         {
             // Firing is blocked for 0.5 s plus launcherReloadTime (2.5 s by default). The rocket
             // mesh is hidden for launcherReloadTime / 1.5 (about 1.33 s).
-            launcjerReload = true;
-            canSwicthMode = false;
+            launcherReload = true;
+            canSwitchMode = false;
             StartCoroutine(DisableProjectileRenderer());
             yield return new WaitForSeconds(0.5f);
             if (PlayerPrefs.GetString("MusicOn") =="True") audio.PlayOneShot(soundReloadLauncher);
@@ -685,8 +685,8 @@ public bool scriptreq;
             weaponAnim.animation.Play(reloadlauncher);
             yield return new WaitForSeconds(launcherReloadTime);
 
-            canSwicthMode = true;
-            launcjerReload = false;
+            canSwitchMode = true;
+            launcherReload = false;
         }
         else
         {
@@ -716,7 +716,7 @@ public bool scriptreq;
 		
 		reloading = true;
 		
-		canSwicthMode = false;
+		canSwitchMode = false;
         // A full magazine or no spares skips the wait, and the flags are cleared straight away.
         if (magazines > 0 && bulletsLeft != bulletsPerMag)
 
@@ -731,7 +731,7 @@ public bool scriptreq;
             bulletsLeft = bulletsPerMag;
         }
         reloading = false;
-        canSwicthMode = true;
+        canSwitchMode = true;
         isFiring = false;
 	}
 	
@@ -741,7 +741,7 @@ public bool scriptreq;
             // Enough spares: take exactly what is missing. Example: 30 per mag, 12 left, 120 spare
             // gives 102 spare.
             if (magazines > bulletsPerMag) {
-					canSwicthMode = false;
+					canSwitchMode = false;
 					reloading = true;
 						weaponAnim.animation["Reload AK7"].speed = reloadAnimSpeed;
 						weaponAnim.animation.Play("Reload AK7",PlayMode.StopAll);
@@ -750,12 +750,12 @@ public bool scriptreq;
 					yield return new WaitForSeconds (reloadTime);
 						magazines -= bulletsPerMag - bulletsLeft;
 						bulletsLeft = bulletsPerMag;
-						canSwicthMode = true;
+						canSwitchMode = true;
 						reloading = false;
 						yield break;
 					}
 		else{			
-				canSwicthMode = false;
+				canSwitchMode = false;
 				reloading = true;
 						weaponAnim.animation["Reload AK7"].speed = reloadAnimSpeed;
 						weaponAnim.animation.Play("Reload AK7",PlayMode.StopAll);
@@ -768,7 +768,7 @@ public bool scriptreq;
 						var  bullet = Mathf.Clamp(bulletsPerMag,magazines ,bulletsLeft +magazines );
 						magazines -=  bullet - bulletsLeft;
 						bulletsLeft = bullet;
-						canSwicthMode  = true;
+						canSwitchMode  = true;
 						reloading = false;
 						yield break;
 				}
@@ -786,7 +786,7 @@ public bool scriptreq;
 	public	virtual IEnumerator DrawWeapon(){
         // draw blocks both fireOneBullet and fireProjectile until drawTime has passed.
         draw = true;
-        canSwicthMode = false;
+        canSwitchMode = false;
         audio.clip = soundDraw;
         if (PlayerPrefs.GetString("MusicOn") =="True") audio.Play();
 		weaponAnim.animation.Play("Draw",PlayMode.StopAll);
@@ -797,7 +797,7 @@ public bool scriptreq;
 		// Clears a reload flag that may have been left set when the weapon was put away
 		// mid-reload.
 		reloading = false;
-        canSwicthMode = true;
+        canSwitchMode = true;
         selected = true; 
     }
 	
@@ -823,7 +823,7 @@ public bool scriptreq;
 
     public	virtual void SwitchMode() {
         // Toggles between the two modes. With no second mode, switching does nothing.
-        if (secondMode != fireMode.none && canSwicthMode == true)
+        if (secondMode != fireMode.none && canSwitchMode == true)
             if (currentMode != firstMode) StartCoroutine(FirstFireMode());
             else StartCoroutine(SecondFireMode());
     }

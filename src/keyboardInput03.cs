@@ -24,9 +24,9 @@ public class keyboardInput03 : MonoBehaviour
 		}
 		if (Input.GetKeyDown("3"))
 		{
-			GameObject gameObject = GameObject.Find("01 Sun");
+			GameObject sun = GameObject.Find("01 Sun");
 			// Pivoting on its own position turns the sun 10 degrees per press in place.
-			gameObject.transform.RotateAround(gameObject.transform.position, Vector3.up, 10f);
+			sun.transform.RotateAround(sun.transform.position, Vector3.up, 10f);
 		}
 		if (Input.GetKeyDown("4"))
 		{
