@@ -77,7 +77,7 @@ public class EnemyRifal : MonoBehaviour
 			myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
 			// Fires once Time.time passes nextFire. With fireRate 0.5 that is at most two bullets
 			// per second.
-			if (!(Time.time <= nextFire))
+			if (Time.time > nextFire)
 			{
 				nextFire = Time.time + fireRate;
 				Rigidbody rigidbodyInstance = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);

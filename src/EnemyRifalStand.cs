@@ -53,7 +53,7 @@ public class EnemyRifalStand : MonoBehaviour
         {
             animation.CrossFade("MR_Fire_standing");
             myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
-            if (!(Time.time <= nextFire))
+            if (Time.time > nextFire)
             {
                 nextFire = Time.time + fireRate;
                 Rigidbody rigidbodyInstance = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);
@@ -79,12 +79,12 @@ public class EnemyRifalStand : MonoBehaviour
             {
                 distance = Vector3.Distance(myTransform.position, target.position);
             }
-            if (!(distance > stop))
+            if (distance <= stop)
             {
                 IsAttacking = true;
                 Attacking();
             }
-            else if (!(distance <= stop))
+            else
             {
                 animation.CrossFade("MR_IDLE");
             }

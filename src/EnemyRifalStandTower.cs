@@ -53,7 +53,7 @@ public class EnemyRifalStandTower : MonoBehaviour
         {
             animation.CrossFade("Fire_standing");
             myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
-            if (!(Time.time <= nextFire))
+            if (Time.time > nextFire)
             {
                 nextFire = Time.time + fireRate;
                 Rigidbody rigidbodyInstance = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);
@@ -70,7 +70,7 @@ public class EnemyRifalStandTower : MonoBehaviour
             if (!IsAttacking) distance = Vector3.Distance(myTransform.position, target.position);
             // Nothing here resets IsAttacking or the animation. After the player leaves stop
             // range, no shots are fired and the last clip keeps playing.
-            if (!(distance > stop))
+            if (distance <= stop)
             {
                 IsAttacking = true;
                 Attacking();

@@ -81,7 +81,7 @@ public class SimpleAL : MonoBehaviour
         {
             animation.CrossFade("MG_TwoHhands_shooting_staying");
             myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
-            if (!(Time.time <= nextFire))
+            if (Time.time > nextFire)
             {
                 nextFire = Time.time + fireRate;
                 Rigidbody rigidbodyInstance = (Rigidbody)UnityEngine.Object.Instantiate(Bullet, SpawnPoint.position, SpawnPoint.rotation);
@@ -109,9 +109,9 @@ public class SimpleAL : MonoBehaviour
             }
             // With the defaults: over 30 patrols, 20 to 30 runs, over 10 up to 20 walks and fires,
             // and 10 or less stands and shoots. Exactly 20 or 30 runs.
-            if (!(distance <= range))
+            if (distance > range)
             {
-                if (!(Vector3.Distance(_transform.position, waypoints[targetwaypoint].position) > waypointRadius))
+                if (Vector3.Distance(_transform.position, waypoints[targetwaypoint].position) <= waypointRadius)
                 {
                     targetwaypoint++;
                     if (targetwaypoint >= waypoints.Length)
@@ -124,7 +124,7 @@ public class SimpleAL : MonoBehaviour
                 _transform.rotation = Quaternion.Slerp(_transform.rotation, Quaternion.LookRotation(waypoints[targetwaypoint].position - _transform.position), rotationSpeed * Time.deltaTime);
                 _transform.position = Vector3.MoveTowards(_transform.position, waypoints[targetwaypoint].position, Time.deltaTime * speed);
             }
-            else if (!(distance < range2) && !(distance > range))
+            else if (distance >= range2 && distance <= range)
             {
                 IsAttacking = false;
                 animation.CrossFade("MG_run");
@@ -136,14 +136,14 @@ public class SimpleAL : MonoBehaviour
                 myTransform.position += myTransform.forward * moveSpeed * Time.deltaTime;
                 myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
             }
-            else if (!(distance > range2) && !(distance <= stop))
+            else if (distance <= range2 && distance > stop)
             {
                 myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
                 myTransform.position += myTransform.forward * moveSpeed * Time.deltaTime;
                 IsAttacking = false;
                 animation.CrossFade("MG_Fire_walk");
             }
-            else if (!(distance > stop))
+            else if (distance <= stop)
             {
                 IsAttacking = true;
                 Attacking();
