@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The engine's part for a short play session: builds the scenes in code, runs frames with scripted
-/// input and prints what each step did. The engine, the Boo runtime and the ad service are stand-ins.
+/// input and prints what each step did. The engine and the ad service are stand-ins.
 /// </summary>
 public static class Program
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -49,7 +48,7 @@ public class SimpleAL : MonoBehaviour
         // Disabling here keeps Update from indexing an empty waypoints array.
         if (waypoints.Length <= 0)
         {
-            Debug.Log(RuntimeServices.op_Addition("No waypoints on ", name));
+            Debug.Log("No waypoints on " + name);
             enabled = false;
         }
         targetwaypoint = 0;
@@ -153,7 +152,7 @@ public class SimpleAL : MonoBehaviour
 
     public virtual void OnDrawGizmos()
     {
-        if (RuntimeServices.op_Equality(waypoints, null)) return;
+        if (waypoints == null) return;
         for (int i = 0; i < waypoints.Length; i++)
         {
             Vector3 wp = waypoints[i].position;

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -47,7 +46,7 @@ public class SimpleALStandShoot : MonoBehaviour
         // Disabling here keeps Update from indexing an empty waypoints array.
         if (waypoints.Length <= 0)
         {
-            Debug.Log(RuntimeServices.op_Addition("No waypoints on ", name));
+            Debug.Log("No waypoints on " + name);
             enabled = false;
         }
         targetwaypoint = 0;
@@ -131,7 +130,7 @@ public class SimpleALStandShoot : MonoBehaviour
 
     public virtual void OnDrawGizmos()
     {
-        if (RuntimeServices.op_Equality(waypoints, null)) return;
+        if (waypoints == null) return;
         for (int i = 0; i < waypoints.Length; i++)
         {
             Vector3 wp = waypoints[i].position;
