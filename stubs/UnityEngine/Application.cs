@@ -98,7 +98,6 @@ namespace UnityEngine
 
         public static void DrawTexture(Rect position, Texture image) => Add("DrawTexture", position, image);
 
-        public static void Label(Rect position, string text) => Add("Label", position, text);
         public static void Label(Rect position, string text, GUIStyle style) => Add("Label", position, text);
 
         public static void Box(Rect position, string text, GUIStyle style) => Add("Box", position, text);
